@@ -134,6 +134,9 @@ public static class Scenes {
                 GameObject focus = Child(field.Name, shape.transform);
                 focus.AddComponent<RenderTools>();
                 Drawn<CircleSpline>(focus).radius = 0.2f;
+                // The circle's centre marker is its answer, which its SetUp leaves as the prefab
+                // holds it: hidden until ShowSolution enables it.
+                focus.GetComponent<MeshRenderer>().enabled = typeof(T) != typeof(CircleChallengeController);
                 field.SetValue(controller, focus);
             }
             else if (field.Name == "ChallengeDescription")
