@@ -79,13 +79,12 @@ namespace UnityEngine
                 obj.destroyed = true;
         }
 
-        internal static void DestroyDoomed(bool forget = false)
+        internal static void DestroyDoomed()
         {
             Object[] now = doomed.ToArray();
             doomed.Clear();
-            if (!forget)
-                foreach (Object obj in now)
-                    DestroyImmediate(obj);
+            foreach (Object obj in now)
+                DestroyImmediate(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

@@ -31,8 +31,8 @@ namespace UnityEngine
         {
             foreach (GameObject root in GameObject.all.Where(g => g.transform.parent is null).ToArray())
                 root.Remove();
-            Object.DestroyDoomed(forget: true);
-            SceneManager.LoadPending(forget: true);
+            Object.DestroyDoomed();
+            SceneManager.pending = -1;
             PlayerPrefs.DeleteAll();
             Input.keysDown.Clear();
             Input.mouseButtons[0] = false;

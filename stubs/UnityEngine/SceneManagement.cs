@@ -12,7 +12,8 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        static int active = -1, pending = -1;
+        static int active = -1;
+        internal static int pending = -1;
 
         /// <summary>The game's build settings: what builds each scene, by build index.</summary>
         public static IReadOnlyDictionary<int, Action> buildSettings = new Dictionary<int, Action>();
@@ -22,11 +23,11 @@ namespace UnityEngine.SceneManagement
         /// <summary>Loads at the end of the frame.</summary>
         public static void LoadScene(int sceneBuildIndex) => pending = sceneBuildIndex;
 
-        internal static void LoadPending(bool forget = false)
+        internal static void LoadPending()
         {
             int index = pending;
             pending = -1;
-            if (index < 0 || forget)
+            if (index < 0)
                 return;
             foreach (GameObject root in GameObject.all.Where(g => g.transform.parent is null && !g.keptOnLoad).ToArray())
                 root.Remove();
