@@ -61,8 +61,14 @@ namespace UnityEngine
             if (destroyed)
                 return;
             Deactivate();
+            Forget();
+        }
+
+        // Takes the hierarchy out of the scene, once its behaviours have been disabled.
+        void Forget()
+        {
             foreach (Transform child in transform.children.ToArray())
-                child.gameObject.Remove();
+                child.gameObject.Forget();
             transform.parent?.children.Remove(transform);
             all.Remove(this);
             destroyed = transform.destroyed = true;
