@@ -34,7 +34,7 @@ public static class Scenes {
 
         // The marker: a SplineMesh with no SplineDef draws the unit circle.
         GameObject player = new GameObject("PlayerControl");
-        Drawn<SplineMesh>(player);
+        Drawn(player);
         GameObject background = new GameObject("Background");
         background.tag = "Background";
         background.AddComponent<BackgroundClick>().playerControl = player;
@@ -114,11 +114,11 @@ public static class Scenes {
         shape.AddComponent<RenderTools>();
         if (shapeField.Name == "circleShape")
         {
-            Drawn<CircleSpline>(shape);
+            Drawn(shape).AddComponent<CircleSpline>();
         }
         if (shapeField.Name == "ellipseShape")
         {
-            Drawn<EllipseSpline>(shape);
+            Drawn(shape).AddComponent<EllipseSpline>();
         }
         shapeField.SetValue(controller, shape);
         foreach (FieldInfo field in fields)
@@ -127,13 +127,13 @@ public static class Scenes {
             {
                 GameObject line = Child(field.Name, shape.transform);
                 line.AddComponent<RenderTools>();
-                field.SetValue(controller, Drawn<LineSpline>(line));
+                field.SetValue(controller, Drawn(line).AddComponent<LineSpline>());
             }
             else if (field.Name.StartsWith("miniFocus"))
             {
                 GameObject focus = Child(field.Name, shape.transform);
                 focus.AddComponent<RenderTools>();
-                Drawn<CircleSpline>(focus).radius = 0.2f;
+                Drawn(focus).AddComponent<CircleSpline>().radius = 0.2f;
                 // The circle's centre marker is its answer, which its SetUp leaves as the prefab
                 // holds it: hidden until ShowSolution enables it.
                 focus.GetComponent<MeshRenderer>().enabled = typeof(T) != typeof(CircleChallengeController);
@@ -154,16 +154,12 @@ public static class Scenes {
         return child;
     }
 
-    // A curve drawn by SplineMesh: T is its SplineDef, or SplineMesh itself for the unit circle.
-    static T Drawn<T>(GameObject go) where T : Component, new()
+    // Drawn by SplineMesh: the curve is the object's SplineDef, or the unit circle when it has none.
+    static GameObject Drawn(GameObject go)
     {
         go.AddComponent<MeshFilter>();
         go.AddComponent<MeshRenderer>();
-        T component = go.AddComponent<T>();
-        if (!(component is SplineMesh))
-        {
-            go.AddComponent<SplineMesh>();
-        }
-        return component;
+        go.AddComponent<SplineMesh>();
+        return go;
     }
 }
