@@ -86,7 +86,7 @@ public class BisectAngleChallengeController : ChallengeController
     {
         float playerLineAngle = lineShape3.Angle();
         float lineAngle = lineShape4.Angle();
-        float angleDiff = Mathf.Abs(lineAngle - playerLineAngle);
+        float angleDiff = Mathf.Abs(GameUtil.NormalizeAngleRadians((lineAngle - playerLineAngle) / Mathf.Rad2Deg) * Mathf.Rad2Deg);
         // Each degree of error adds 200 points; a 0.05 degree error scores 10.
         float score = angleDiff * 200;
         return score;

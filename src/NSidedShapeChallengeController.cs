@@ -95,10 +95,10 @@ public class NSidedShapeChallengeController : ChallengeController {
             leftFocus[i].GetComponent<RenderTools>().DisableRenderers();
         }
 
-        // lineShape1 spans corners[n-1]→corners[0] and lineShape2 spans corners[0]→corners[1].
+        // lineShape2 spans corners[0]→corners[1] and lineShape3 spans corners[1]→corners[2].
         // Both are tinted and hidden together with miniFocus2 at corners[1].
-        lineShape1.GetComponent<RenderTools>().GoGreen();
-        lineShape1.GetComponent<RenderTools>().DisableRenderers();
+        lineShape3.GetComponent<RenderTools>().GoGreen();
+        lineShape3.GetComponent<RenderTools>().DisableRenderers();
 
         lineShape2.GetComponent<RenderTools>().GoGreen();
         lineShape2.GetComponent<RenderTools>().DisableRenderers();
@@ -134,7 +134,7 @@ public class NSidedShapeChallengeController : ChallengeController {
     }
 
     public override void ShowSolution() {
-        lineShape1.BroadcastMessage("EnableRenderers");
+        lineShape3.BroadcastMessage("EnableRenderers");
         lineShape2.BroadcastMessage("EnableRenderers");
         miniFocus2.BroadcastMessage("EnableRenderers");
     }

@@ -134,9 +134,9 @@ public static class Scenes {
                 GameObject focus = Child(field.Name, shape.transform);
                 focus.AddComponent<RenderTools>();
                 Drawn(focus).AddComponent<CircleSpline>().radius = 0.2f;
-                // The circle's centre marker is its answer, which its SetUp leaves as the prefab
-                // holds it: hidden until ShowSolution enables it.
-                focus.GetComponent<MeshRenderer>().enabled = typeof(T) != typeof(CircleChallengeController);
+                // The circle's centre marker and the N corner markers are hidden during play, and
+                // SetUp leaves some of them as the prefab holds them: off until ShowSolution.
+                focus.GetComponent<MeshRenderer>().enabled = typeof(T) != typeof(CircleChallengeController) && typeof(T) != typeof(NSidedShapeChallengeController);
                 field.SetValue(controller, focus);
             }
             else if (field.Name == "ChallengeDescription")

@@ -58,13 +58,17 @@ public class JobTests
             Assert.Contains(guide.GetComponent<MeshFilter>().mesh.vertices, v => (v - end).magnitude < 0.2f);
         }
 
-        Renderer[] hidden = challenge.GetComponentsInChildren<Renderer>().Where(r => !r.enabled).ToArray();
+        Renderer[] drawn = challenge.GetComponentsInChildren<Renderer>();
+        Renderer[] hidden = drawn.Where(r => !r.enabled).ToArray();
         controller.ShowSolution();
         Renderer[] answer = challenge.GetComponentsInChildren<Renderer>().Where(r => r.enabled && Play.IsGreen(r)).ToArray();
         Assert.Contains(answer, hidden.Contains);
         Renderer focus = answer.FirstOrDefault(r => r.GetComponent<CircleSpline>() != null);
         LineSpline line = answer.Select(r => r.GetComponent<LineSpline>()).FirstOrDefault(l => l != null);
         Vector3 point = focus != null ? focus.transform.position : line.transform.TransformPoint(line.SplineFunc(0.5f));
+        if (controller is NSidedShapeChallengeController)
+            Assert.DoesNotContain(drawn.Except(hidden), r => (r.GetComponent<LineSpline>() is LineSpline l ? new[] { l.start, l.end } : new[] { Vector3.zero })
+                .Any(end => (r.transform.TransformPoint(end) - point).magnitude < 0.1f));
         float Score(Vector3 at)
         {
             Play.Marker.position = at;
@@ -74,6 +78,12 @@ public class JobTests
         float near = Score(point);
         Assert.InRange(near, 0, 0.5f);
         Assert.True(Math.Max(Score(point + new Vector3(3, 0, 0)), Score(point + new Vector3(0, 3, 0))) > near + 5);
+        if (controller is BisectAngleChallengeController bisect)
+        {
+            // The answer a little under 180° and a guess a little over -180°: close across ±180°.
+            bisect.lineShape3.end = new Vector3(-20, 1, 0);
+            Assert.Equal(2 * Mathf.Atan2(1, 20) * Mathf.Rad2Deg * 200, Score(bisect.lineShape4.transform.TransformPoint(new Vector3(-20, -1, 0))), 1);
+        }
     }
 
     [Fact]
