@@ -28,7 +28,7 @@ static class Program
             {
                 if (!Run(words))
                 {
-                    Console.WriteLine("commands: click NAME | drag X1 Y1 X2 Y2 | touch X1 Y1 X2 Y2 | key NAME | wait N");
+                    Console.WriteLine("commands: click NAME | drag X1 Y1 X2 Y2 | touch X1 Y1 X2 Y2 [KEY] | key NAME | wait N");
                     continue;
                 }
             }
@@ -57,7 +57,11 @@ static class Program
             case "drag":
             case "touch":
                 float[] n = words.Skip(1).Take(4).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+                // A key word after a touch is pressed in the frame where the finger lifts.
+                KeyCode? key = words[0] == "touch" && words.Length > 5 ? Enum.Parse<KeyCode>(words[5]) : null;
                 Swipe(words[0] == "touch", new Vector2(n[0], n[1]), new Vector2(n[2], n[3]));
+                if (key != null)
+                    Input.keysDown.Add(key.Value);
                 return true;
             case "key":
                 Input.keysDown.Add(Enum.Parse<KeyCode>(words[1]));

@@ -13,7 +13,7 @@ namespace UnityEngine
         {
             get
             {
-                dataPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "geometry-puzzles");
+                dataPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "geometry-puzzles");
                 Directory.CreateDirectory(dataPath);
                 return dataPath;
             }
