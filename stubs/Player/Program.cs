@@ -57,9 +57,10 @@ static class Program
             case "drag":
             case "touch":
                 float[] n = words.Skip(1).Take(4).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+                bool touch = words[0] == "touch";
                 // A key word after a touch is pressed in the frame where the finger lifts.
-                KeyCode? key = words[0] == "touch" && words.Length > 5 ? Enum.Parse<KeyCode>(words[5]) : null;
-                Swipe(words[0] == "touch", new Vector2(n[0], n[1]), new Vector2(n[2], n[3]));
+                KeyCode? key = touch && words.Length > 5 ? Enum.Parse<KeyCode>(words[5]) : null;
+                Swipe(touch, new Vector2(n[0], n[1]), new Vector2(n[2], n[3]));
                 if (key != null)
                     Input.keysDown.Add(key.Value);
                 return true;
