@@ -52,7 +52,8 @@ public class BackgroundClick : MonoBehaviour {
 				
 				touchMoved = true;
 
-				if (Camera.main != null && playerCanMove)
+				if (Camera.main != null && playerCanMove &&
+					GameUtil.InScreenBounds(playerControl.transform.position + new Vector3(x, y, 0f)))
 				{
 					playerControl.transform.position += new Vector3(x, y, 0f);
 				}
