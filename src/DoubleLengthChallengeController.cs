@@ -60,19 +60,19 @@ public class DoubleLengthChallengeController : ChallengeController {
 
 
 		// spline 1 represents vector from start to end
-		lineShape1.start = new Vector3(0f,0f,0f);
+		lineShape1.start = Vector3.zero;
 		lineShape1.end = pos1;
 		miniFocus1.transform.localPosition = pos1;
 
 		// spline 2 is what we want to make
-		lineShape2.start = new Vector3(0f,0f,0f);
+		lineShape2.start = Vector3.zero;
 		lineShape2.end = pos2;
 		miniFocus2.transform.localPosition = pos2;
 
 		// spline3 is what we want the player to help make
-		lineShape3.start = new Vector3(0f,0f,0f);
+		lineShape3.start = Vector3.zero;
 		// The player's line starts at the shared origin. Its end follows the player in Update.
-		miniFocus3.transform.localPosition = new Vector3(0f,0f,0f);
+		miniFocus3.transform.localPosition = Vector3.zero;
 
 		// hide the solution spline
 		lineShape2.BroadcastMessage("DisableRenderers");

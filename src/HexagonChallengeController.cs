@@ -65,7 +65,7 @@ public class HexagonChallengeController : ChallengeController {
         for (int i = 0; i < 6; i++) {
             // Using sin for x and cos for y puts corners[0] at the top (0, r), with the corners
             // going clockwise. For example, i = 1 gives a = 60° and the point (0.866r, 0.5r).
-            float a = (i / 6f) * 3.1415927f * 2;
+            float a = (i / 6f) * Mathf.PI * 2;
             corners[i] = new Vector3(squareSize * Mathf.Sin(a), squareSize * Mathf.Cos(a), 0);
         }
         for (int i = 0; i < 6; i++) {

@@ -70,7 +70,7 @@ public class MidpointChallengeController : ChallengeController {
 
         miniFocus1.transform.localPosition = middle1Back;
         miniFocus2.transform.localPosition = middle2Back;
-        miniFocus3.transform.localPosition = new Vector3(0, 0, 0);
+        miniFocus3.transform.localPosition = Vector3.zero;
         miniFocus3.BroadcastMessage("GoGreen");
         miniFocus3.BroadcastMessage("DisableRenderers");
 

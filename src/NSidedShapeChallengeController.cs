@@ -82,7 +82,7 @@ public class NSidedShapeChallengeController : ChallengeController {
         for (int i = 0; i < n; i++) {
             // Corners are spaced 360°/n apart, starting at the top (0, r). For n = 5 they are 72°
             // apart.
-            float a = (i / (float)n) * 3.1415927f * 2;
+            float a = (i / (float)n) * Mathf.PI * 2;
             corners[i] = new Vector3(squareSize * Mathf.Sin(a), squareSize * Mathf.Cos(a), 0);
         }
         for (int i = 0; i < n; i++) {

@@ -50,8 +50,8 @@ public class ParalellogramChallengeController : ChallengeController {
         float length1 = UnityEngine.Random.Range(3f, 5.5f);
         float length2 = UnityEngine.Random.Range(3f, 5.5f);
 
-        Vector3 vector1 = new Vector3(0,0,0);
-        Vector3 vector2 = new Vector3(0,0,0);
+        Vector3 vector1 = Vector3.zero;
+        Vector3 vector2 = Vector3.zero;
         bool done = false;
         // Redraws until the angle between the sides lies strictly between 30° and 80°.
         while (!done) {
@@ -73,14 +73,14 @@ public class ParalellogramChallengeController : ChallengeController {
         // 2).
         Vector3 linePoint3 = linePoint1+linePoint2;
 
-        miniFocus1.transform.localPosition = new Vector3(0, 0, 0);
+        miniFocus1.transform.localPosition = Vector3.zero;
         miniFocus2.transform.localPosition = linePoint1;
         miniFocus3.transform.localPosition = linePoint2;
         miniFocus4.transform.localPosition = linePoint3;
 
-        lineShape1.start = new Vector3(0, 0, 0);
+        lineShape1.start = Vector3.zero;
         lineShape1.end = linePoint1;
-        lineShape2.start = new Vector3(0, 0, 0);
+        lineShape2.start = Vector3.zero;
         lineShape2.end = linePoint2;
         lineShape3.start = linePoint1;
         lineShape3.end = linePoint3;
