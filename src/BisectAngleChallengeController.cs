@@ -88,8 +88,7 @@ public class BisectAngleChallengeController : ChallengeController
         float lineAngle = lineShape4.Angle();
         float angleDiff = Mathf.Abs(GameUtil.NormalizeAngleRadians((lineAngle - playerLineAngle) / Mathf.Rad2Deg) * Mathf.Rad2Deg);
         // Each degree of error adds 200 points; a 0.05 degree error scores 10.
-        float score = angleDiff * 200;
-        return score;
+        return angleDiff * 200;
         
     }
     public void Update()

@@ -92,8 +92,7 @@ public class BisectEllipseChallengeController : ChallengeController
     /// </summary>
     public override float GetScore()
     {
-        float angle = Vector3.Angle(lineShape2.end - lineShape2.start, lineShape1.end - lineShape1.start);
-        return angle;
+        return Vector3.Angle(lineShape2.end - lineShape2.start, lineShape1.end - lineShape1.start);
     }
 
     public override void ShowSolution()

@@ -87,7 +87,7 @@ public class ChallengeBatchController : MonoBehaviour
     {
         int challengeIndex = UnityEngine.Random.Range(0, challengePrefabs.Length);
         // Spawned under this object, so shapes move with the batch controller.
-        currentChallenge = (GameObject)Instantiate(challengePrefabs[challengeIndex], transform);
+        currentChallenge = Instantiate(challengePrefabs[challengeIndex], transform);
         GameUtil.Status("Starting challenge " + currentChallenge.name);
         currentChallenge.BroadcastMessage("Begin");
         UpdateChallengeProgress();

@@ -118,8 +118,7 @@ public class HexagonChallengeController : ChallengeController {
 
     public override float GetScore() {
         // The score is 10 × the distance from the player to the hidden corner corners[5].
-        float score = (miniFocus6.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
-        return score;
+        return (miniFocus6.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
     }
 
     public override void ShowSolution() {

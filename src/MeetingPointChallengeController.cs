@@ -125,8 +125,7 @@ public class MeetingPointChallengeController : ChallengeController {
 
     public override float GetScore() {
         // The score is 10 × the distance from the player to the origin marker miniFocus5.
-        float score = (miniFocus5.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
-        return score;
+        return (miniFocus5.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
     }
 
     public override void ShowSolution() {

@@ -50,7 +50,7 @@ public class MidpointChallengeController : ChallengeController {
         // Negating the point makes the origin the exact midpoint. For example, (3.5, 1) and (-3.5,
         // -1) meet at (0, 0).
         Vector3 middle2Back = -middle1Back;
-        Vector2 middle2 = new Vector3(-40, 0, 0);
+        Vector3 middle2 = new Vector3(-40, 0, 0);
 
         lineShape1.start = middle1Back;
         lineShape1.end = middle1;
@@ -95,8 +95,7 @@ public class MidpointChallengeController : ChallengeController {
 
     public override float GetScore() {
         // The score is 10 × the distance from the player to the origin marker miniFocus3.
-        float score = (miniFocus3.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
-        return score;
+        return (miniFocus3.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
     }
 
     public override void ShowSolution() {

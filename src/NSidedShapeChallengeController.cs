@@ -129,8 +129,7 @@ public class NSidedShapeChallengeController : ChallengeController {
 
     public override float GetScore() {
         // The score is 10 × the distance from the player to miniFocus2.
-        float score = (miniFocus2.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
-        return score;
+        return (miniFocus2.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
     }
 
     public override void ShowSolution() {

@@ -114,8 +114,7 @@ public class ParalellogramChallengeController : ChallengeController {
 
     public override float GetScore() {
         // The score is 10 × the distance from the player to the fourth corner.
-        float score = (miniFocus4.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
-        return score;
+        return (miniFocus4.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
     }
 
     public override void ShowSolution() {
