@@ -114,22 +114,22 @@ public class EquilateralChallengeController : ChallengeController {
     public override float GetScore() {
         // The score is 10 × the distance to the nearer apex, so lower means closer. Being 0.3
         // units from an apex scores 3.
-        float scoreLeft = (miniFocus1.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
-        float scoreRight = (miniFocus2.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
-        if (scoreLeft < scoreRight) {
-            return scoreLeft;
+        float scoreAbove = (miniFocus1.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
+        float scoreBelow = (miniFocus2.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude*10;
+        if (scoreAbove < scoreBelow) {
+            return scoreAbove;
         } else {
-            return scoreRight;
+            return scoreBelow;
         }
     }
 
     public override void ShowSolution() {
         // This uses the same nearer-apex test as GetScore, without the scaling, so the revealed
         // triangle is the one that was scored. On a tie the lower apex (miniFocus2) is shown.
-        float scoreLeft = (miniFocus1.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude;
-        float scoreRight = (miniFocus2.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude;
+        float scoreAbove = (miniFocus1.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude;
+        float scoreBelow = (miniFocus2.transform.TransformPoint(Vector3.zero) - playerControl.transform.position).magnitude;
 
-        if (scoreLeft < scoreRight) {
+        if (scoreAbove < scoreBelow) {
             miniFocus1.BroadcastMessage("EnableRenderers");
             lineShape2.BroadcastMessage("EnableRenderers");
             lineShape3.BroadcastMessage("EnableRenderers");

@@ -18,9 +18,9 @@ public class GameUtil {
 	public static float NormalizeAngleRadians(float aRadians) {
 		// Angles map into [-PI, PI). For example, 3PI/2 gives 0.25 after the floor, which becomes
 		// -PI/2.
-		float tmpDegree = (aRadians - Mathf.PI) / (Mathf.PI * 2);
-		tmpDegree = tmpDegree - Mathf.Floor(tmpDegree);
-		return (tmpDegree - 0.5f) * 2 * Mathf.PI;
+		float turns = (aRadians - Mathf.PI) / (Mathf.PI * 2);
+		turns = turns - Mathf.Floor(turns);
+		return (turns - 0.5f) * 2 * Mathf.PI;
 	}
 	
 	public static bool InGameArea (Vector3 worldPos) {

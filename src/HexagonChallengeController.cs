@@ -57,16 +57,16 @@ public class HexagonChallengeController : ChallengeController {
         hexagonShape.GetComponent<RenderTools>().RandomColorChildren();
 
         // This is the circumradius. In a regular hexagon it also equals the side length.
-        float squareSize = UnityEngine.Random.Range(2f, 4f);
+        float radius = UnityEngine.Random.Range(2f, 4f);
 
         LineSpline[] lineShape = new LineSpline[ ] { lineShape1, lineShape2, lineShape3, lineShape4, lineShape5, lineShape6 };
-        GameObject[] leftFocus = new GameObject[6] { miniFocus1, miniFocus2, miniFocus3, miniFocus4, miniFocus5, miniFocus6 };
+        GameObject[] miniFocus = new GameObject[6] { miniFocus1, miniFocus2, miniFocus3, miniFocus4, miniFocus5, miniFocus6 };
         Vector3[] corners = new Vector3[6];
         for (int i = 0; i < 6; i++) {
             // Using sin for x and cos for y puts corners[0] at the top (0, r), with the corners
             // going clockwise. For example, i = 1 gives a = 60° and the point (0.866r, 0.5r).
             float a = (i / 6f) * Mathf.PI * 2;
-            corners[i] = new Vector3(squareSize * Mathf.Sin(a), squareSize * Mathf.Cos(a), 0);
+            corners[i] = new Vector3(radius * Mathf.Sin(a), radius * Mathf.Cos(a), 0);
         }
         for (int i = 0; i < 6; i++) {
             // Wraps around, so i = 0 gives prevIndex 5 and lineShape1 joins corners[5] to
@@ -74,11 +74,11 @@ public class HexagonChallengeController : ChallengeController {
             int prevIndex = (i + 6 - 1) % 6;
             lineShape[i].start = corners[prevIndex];
             lineShape[i].end = corners[i];
-            leftFocus[i].transform.localPosition = corners[i];
+            miniFocus[i].transform.localPosition = corners[i];
 
             // Every corner marker starts hidden. Only miniFocus6 is tinted as part of the
             // solution.
-            leftFocus[i].GetComponent<RenderTools>().DisableRenderers();
+            miniFocus[i].GetComponent<RenderTools>().DisableRenderers();
         }
 
 

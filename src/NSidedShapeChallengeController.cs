@@ -67,7 +67,7 @@ public class NSidedShapeChallengeController : ChallengeController {
     public override void SetUp() {
         NSidedShape.GetComponent<RenderTools>().RandomColorChildren();
 
-        float squareSize = UnityEngine.Random.Range(1.5f, 2f);
+        float radius = UnityEngine.Random.Range(1.5f, 2f);
         // The integer overload of Random.Range excludes its maximum, so n is 5, 6 or 7. Array
         // entries from index n onward are not positioned here.
         int n = UnityEngine.Random.Range(5, 8);
@@ -75,7 +75,7 @@ public class NSidedShapeChallengeController : ChallengeController {
         LineSpline[ ] lineShape = new LineSpline[ ] { lineShape1, lineShape2, lineShape3, lineShape4,
                                                          lineShape5, lineShape6, lineShape7, lineShape8 };
 
-        GameObject[ ] leftFocus = new GameObject[ ] { miniFocus1, miniFocus2, miniFocus3, miniFocus4, 
+        GameObject[ ] miniFocus = new GameObject[ ] { miniFocus1, miniFocus2, miniFocus3, miniFocus4, 
                                                             miniFocus5, miniFocus6, miniFocus7, miniFocus8 };
 
         Vector3[ ] corners = new Vector3[n];
@@ -83,16 +83,16 @@ public class NSidedShapeChallengeController : ChallengeController {
             // Corners are spaced 360°/n apart, starting at the top (0, r). For n = 5 they are 72°
             // apart.
             float a = (i / (float)n) * Mathf.PI * 2;
-            corners[i] = new Vector3(squareSize * Mathf.Sin(a), squareSize * Mathf.Cos(a), 0);
+            corners[i] = new Vector3(radius * Mathf.Sin(a), radius * Mathf.Cos(a), 0);
         }
         for (int i = 0; i < n; i++) {
             // Wraps around, so i = 0 joins corners[n-1] to corners[0].
             int prevIndex = (i + n - 1) % n;
             lineShape[i].start = corners[prevIndex];
             lineShape[i].end = corners[i];
-            leftFocus[i].transform.localPosition = corners[i];
+            miniFocus[i].transform.localPosition = corners[i];
 
-            leftFocus[i].GetComponent<RenderTools>().DisableRenderers();
+            miniFocus[i].GetComponent<RenderTools>().DisableRenderers();
         }
 
         // lineShape2 spans corners[0]→corners[1] and lineShape3 spans corners[1]→corners[2].
